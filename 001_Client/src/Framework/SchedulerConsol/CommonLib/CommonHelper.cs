@@ -1,0 +1,39 @@
+using Scheduler.ServiceReference1;
+using System.ServiceModel.Description;
+using System.ServiceModel;
+
+namespace Scheduler.CommonLib
+{
+    public class CommonHelper
+    {
+        public ServerServicesClient _client;
+
+        string _binding = string.Empty;
+        string _address = string.Empty;
+
+        public CommonHelper(string binding, string address)
+        {
+            try
+            {
+                _binding = binding;
+                _address = address;
+
+                OpenConnectionManually();
+            }
+            catch
+            {
+            }
+        }
+        public void OpenConnectionManually()
+        {
+            BasicHttpBinding bind = new BasicHttpBinding();
+            bind.Name = _binding;
+            //Assigning the service's Address 
+            EndpointAddress adDisc = new EndpointAddress(_address);
+
+            //Setting Config 
+            _client = new ServerServicesClient(bind, adDisc);
+            _client.Open();
+        }
+    }
+}

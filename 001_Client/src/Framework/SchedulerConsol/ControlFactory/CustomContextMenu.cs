@@ -1,0 +1,12 @@
+using System.Windows.Media;
+
+namespace Scheduler.ControlFactory
+{
+    public class CustomContextMenu : System.Windows.Controls.ContextMenu
+    {
+        public CustomContextMenu()
+        {
+            this.Background = new SolidColorBrush(Colors.Cornsilk);
+        }
+    }
+}

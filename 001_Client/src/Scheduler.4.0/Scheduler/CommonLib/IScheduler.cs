@@ -1,0 +1,10 @@
+namespace Scheduler.CommonLib
+{
+    public interface IScheduler
+    {
+        void Scheduler();
+        void UnInstall();
+        void Clear();
+        void Home();
+    }
+}

@@ -1,0 +1,38 @@
+namespace ServiceInstall.ServiceReference1 {
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(ConfigurationName="ServiceReference1.IServerServices")]
+    public interface IServerServices {
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IServerServices/CommonMst", ReplyAction="http://tempuri.org/IServerServices/CommonMstResponse")]
+        string CommonMst(string spName, System.Xml.Linq.XElement parameter, string transType);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IServerServices/CommonMstForSync", ReplyAction="http://tempuri.org/IServerServices/CommonMstForSyncResponse")]
+        string CommonMstForSync(string spName, System.Xml.Linq.XElement parameter, string transType);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IServerServices/CommonList", ReplyAction="http://tempuri.org/IServerServices/CommonListResponse")]
+        System.Data.DataTable CommonList(string spName, System.Xml.Linq.XElement parameter, string transType);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IServerServices/GetLandevelIpAddress", ReplyAction="http://tempuri.org/IServerServices/GetLandevelIpAddressResponse")]
+        string GetLandevelIpAddress(string fileName);
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(ConfigurationName="ServiceReference1.IWebServices")]
+    public interface IWebServices {
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IWebServices/GetAllReportsMethod", ReplyAction="http://tempuri.org/IWebServices/GetAllReportsMethodResponse")]
+        System.Xml.Linq.XElement GetAllReportsMethod(string spName, string inputxele, string transType);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IWebServices/GetLicenseKey", ReplyAction="http://tempuri.org/IWebServices/GetLicenseKeyResponse")]
+        System.Xml.Linq.XElement GetLicenseKey(string inputxele);
+
+        [System.ServiceModel.OperationContractAttribute(Action = "http://tempuri.org/IWebServices/GetLandevelIpAddressForWeb", ReplyAction = "http://tempuri.org/IWebServices/GetLandevelIpAddressForWebResponse")]
+        System.Xml.Linq.XElement GetLandevelIpAddressForWeb(string fileName);
+
+        [System.ServiceModel.OperationContractAttribute(Action = "http://tempuri.org/IWebServices/CommonMstForWeb", ReplyAction = "http://tempuri.org/IWebServices/CommonMstForWebResponse")]
+        System.Xml.Linq.XElement CommonMstForWeb(string spName, string inputxele, string transType);
+    }
+
+}
