@@ -39,8 +39,10 @@ namespace Scheduler.ServiceReference1 {
 
         public System.Xml.Linq.XElement GetLandevelIpAddressForWeb(string fileName)
         {
-            return base.Channel.GetLandevelIpAddressForWeb(fileName);
+            return base.Channel.GetFusilIpAddressForWeb(fileName);
         }
+
+        public System.Xml.Linq.XElement GetFusilIpAddressForWeb(string fileName) { return GetLandevelIpAddressForWeb(fileName); }
 
         public System.Xml.Linq.XElement CommonMstForWeb(string spName, string inputxele, string transType)
         {

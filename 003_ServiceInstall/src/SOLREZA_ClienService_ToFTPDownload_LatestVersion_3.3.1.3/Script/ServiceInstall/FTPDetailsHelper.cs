@@ -35,7 +35,7 @@ namespace ServiceInstall
         private XElement GetFileValue(string fileName)
         {
             XElement xele = null;
-            string xmlContentUrl = "http://settings-server.example/ServerServices.svc/settings/GetDataByGivenFileNameForWeb?fileName=" + fileName;
+            string xmlContentUrl = System.Configuration.ConfigurationManager.AppSettings["SettingsServerUrl"] + fileName;
             XmlDocument xmldoc = new XmlDocument();
             try
             {

@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace Scheduler.ControlFactory
+{
+    public class EntryDataGrid : DataGrid
+    {
+        public EntryDataGrid()
+        {
+        }
+    }
+}
