@@ -130,6 +130,10 @@ namespace ServiceInstall.Tests
                 zip.Save(Path.Combine(servers.FtpFolder, "Releases", name + ".zip"));
             }
             File.Delete(SchedulerFilePathFile);
+            if (Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name)))
+            {
+                Directory.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name), true);
+            }
             return name;
         }
 
