@@ -95,22 +95,38 @@ namespace ServiceInstall.Tests
             Assert.Equal("127.0.0.1:" + ServersFixture.StubPort, ServiceSettings().ServerServiceIPWithPortNo);
         }
 
+        private List<XElement> Upload(string dataBaseName, string zipFile)
+        {
+            ZipFileData zipData = new ZipFileData { BackupDBDetails = new BackupDBData { DataBaseName = dataBaseName, DataBaseId = 9, Timer = "Timer1", Hours = 9, Minutes = 30 } };
+            zipData.ZipFileInfoList.Add(new ZipFileInfoData { ZipFileName = Path.ChangeExtension(zipFile, null), ZipFileNameWithExt = zipFile });
+
+            new FTPUploadHelper().FTPFileUploadProcess(new BackUpDetailsData { MachineId = "M1", ClientId = 5 }, ServiceSettings(), new List<ZipFileData> { zipData });
+
+            return File.ReadAllLines(Path.Combine(servers.StubFolder, "BackupsHistory.xml")).Select(XElement.Parse)
+                .Where(x => x.Attribute("DBName").Value == dataBaseName).ToList();
+        }
+
         [Fact]
         public void FTPFileUploadProcess_UploadsIntoMonthFolderAndRecordsHistory()
         {
             string folder = TestFiles.NewFolder();
             File.WriteAllText(folder + "Stock.zip", "zip");
-            ZipFileData zipData = new ZipFileData { BackupDBDetails = new BackupDBData { DataBaseName = "Stock", DataBaseId = 9, Timer = "Timer1", Hours = 9, Minutes = 30 } };
-            zipData.ZipFileInfoList.Add(new ZipFileInfoData { ZipFileName = folder + "Stock", ZipFileNameWithExt = folder + "Stock.zip" });
 
-            new FTPUploadHelper().FTPFileUploadProcess(new BackUpDetailsData { MachineId = "M1", ClientId = 5 }, ServiceSettings(), new List<ZipFileData> { zipData });
+            List<XElement> history = Upload("Stock", folder + "Stock.zip");
 
             string monthFolder = Path.Combine(servers.FtpFolder, "Backups", DateTime.Now.ToString("MMMM") + DateTime.Now.Year);
             Assert.Equal("zip", File.ReadAllText(Path.Combine(monthFolder, "Stock.zip")));
-            IEnumerable<XElement> history = File.ReadAllLines(Path.Combine(servers.StubFolder, "BackupsHistory.xml")).Select(XElement.Parse)
-                .Where(x => x.Attribute("DBName").Value == "Stock");
             Assert.Equal(new[] { "1", "2", "3" }, history.Select(x => x.Attribute("Status").Value));
             Assert.All(history, x => Assert.Equal("M1", x.Attribute("MachineId").Value));
+        }
+
+        [Fact]
+        public void FTPFileUploadProcess_WithFailedUploadRecordsFailure()
+        {
+            List<XElement> history = Upload("Lost", TestFiles.NewFolder() + "Lost.zip");
+
+            Assert.Equal(new[] { "1", "5", "6" }, history.Select(x => x.Attribute("Status").Value));
+            Assert.Contains("Lost.zip", history.Last().Attribute("Info").Value);
         }
 
         private static string SchedulerFilePathFile

@@ -66,5 +66,29 @@ namespace ServiceInstall.Tests
                 service.Halt();
             }
         }
+
+        [Fact]
+        public void Service1_TicksAtTheStartOfEachMinute()
+        {
+            while (DateTime.Now.Second < 5 || DateTime.Now.Second > 55)
+            {
+                System.Threading.Thread.Sleep(500);
+            }
+            DateTime due = DateTime.Now.AddMinutes(1);
+            TestFiles.WriteSchedulerXml(TestFiles.DataBase("Sales", 7, due.Hour + ":" + due.Minute), TestFiles.NewFolder());
+            File.Delete(TestFiles.LogPath);
+            StartedService service = new StartedService();
+
+            service.Start();
+            try
+            {
+                System.Threading.Thread.Sleep(new DateTime(due.Year, due.Month, due.Day, due.Hour, due.Minute, 3) - DateTime.Now);
+                Assert.Contains("Timer ticked and Backup process started.", TestFiles.ReadLog());
+            }
+            finally
+            {
+                service.Halt();
+            }
+        }
     }
 }

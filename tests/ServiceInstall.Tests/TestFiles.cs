@@ -16,9 +16,9 @@ namespace ServiceInstall.Tests
             get { return AppDomain.CurrentDomain.BaseDirectory + "LogInfo" + "\\LogFile" + DateTime.Now.ToString("MMMM") + DateTime.Now.Year + ".txt"; }
         }
 
-        public static void WriteSchedulerXml(string body)
+        public static void WriteSchedulerXml(string body, string path = "C:\\Backups")
         {
-            File.WriteAllText(ConstantData.FilePath, "<Scheduler><BackUpSchedulerData Path=\"C:\\Backups\" SendMail=\"true\">" + body + "</BackUpSchedulerData></Scheduler>");
+            File.WriteAllText(ConstantData.FilePath, "<Scheduler><BackUpSchedulerData Path=\"" + path + "\" SendMail=\"true\">" + body + "</BackUpSchedulerData></Scheduler>");
         }
 
         public static string DataBase(string name, int id, params string[] times)

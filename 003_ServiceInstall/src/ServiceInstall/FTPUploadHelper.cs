@@ -53,7 +53,10 @@ namespace ServiceInstall
 
                             try
                             {
-                                _ftp.FTPUploadProcess(ftpServerIPAddress, fName, zData.ZipFileNameWithExt, ftpSettingsData);
+                                if (!_ftp.FTPUploadProcess(ftpServerIPAddress, fName, zData.ZipFileNameWithExt, ftpSettingsData))
+                                {
+                                    throw new Exception("Error 105 : File(" + fName + ") Upload Process Failed");
+                                }
                                 filesCount++;
 
                                 string endtimedbt = MessagesforLogFile(_data.BackupDBDetails);

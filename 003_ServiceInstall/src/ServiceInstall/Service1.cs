@@ -37,7 +37,7 @@ namespace ServiceInstall
         protected override void OnStart(string[] args)
         {
             timer1 = new Timer();
-            this.timer1.Interval = 60 * 1000d;//timer work for each minute
+            this.timer1.Interval = GetIntervalToNextMinute();//timer work for each minute, at its start
             Library.WriteErrorLog("'" + ConstantData.SERVICE_NAME + "' window service started.");
             _data = new SchedulerHelper().LoadSchedulerConfigData();
             this.timer1.Elapsed += new System.Timers.ElapsedEventHandler(this.timer1_Elapsed);
@@ -56,6 +56,7 @@ namespace ServiceInstall
         #region timer1_Elapsed
         private void timer1_Elapsed(object sender, ElapsedEventArgs e)
         {
+            this.timer1.Interval = GetIntervalToNextMinute();
             try
             {
                 List<BackupDBData> _databaseList = CheckScheduleDBTime();
@@ -68,6 +69,15 @@ namespace ServiceInstall
             {
                 Library.WriteErrorLog(ex.Message);
             }
+        }
+
+        /// <summary>
+        /// Milliseconds to half a second past the next whole minute, so that the ticks keep to the clock and each minute gets one.
+        /// </summary>
+        private static double GetIntervalToNextMinute()
+        {
+            DateTime now = DateTime.Now;
+            return 60 * 1000d - (now.Second * 1000d + now.Millisecond) + 500;
         }
 
         private List<BackupDBData> CheckScheduleDBTime()
