@@ -193,4 +193,16 @@ namespace ServiceInstall.Tests
             Assert.Contains("File loading :", TestFiles.ReadLog());
         }
     }
+
+    public class CommonHelperTests
+    {
+        [Fact]
+        public void CommonHelper_WithInvalidAddressThrowsTheCause()
+        {
+            string address = "http://" + string.Empty + "/ServerServices.svc";
+
+            Assert.Throws<UriFormatException>(() => new CommonHelper("basicHttpBinding", address));
+            Assert.Throws<UriFormatException>(() => new Scheduler.CommonLib.CommonHelper("basicHttpBinding", address));
+        }
+    }
 }

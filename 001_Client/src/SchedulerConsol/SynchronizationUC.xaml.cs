@@ -239,13 +239,13 @@ namespace Scheduler
 
         private void xmlFolderPermission(string sourcepath)
         {
-            #region Allows everyone to read, write and delete files & directories
+            #region Allows the service (LocalSystem) to read, write and delete files & directories
             DirectorySecurity dirsecurity = Directory.GetAccessControl(sourcepath);
 
-            //Add it for Everyone.
-             SecurityIdentifier everyoneSid = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+            //Add it for LocalSystem.
+             SecurityIdentifier localSystemSid = new SecurityIdentifier(WellKnownSidType.LocalSystemSid, null);
 
-            dirsecurity.AddAccessRule(new FileSystemAccessRule(everyoneSid, FileSystemRights.ReadData 
+            dirsecurity.AddAccessRule(new FileSystemAccessRule(localSystemSid, FileSystemRights.ReadData 
                 | FileSystemRights.WriteData
                 | FileSystemRights.AppendData
                 | FileSystemRights.ReadExtendedAttributes
@@ -289,6 +289,7 @@ namespace Scheduler
             ServiceController[] sc = System.ServiceProcess.ServiceController.GetServices();
 
             _IsInstalled = false;
+            serviceStarting = false;
             foreach (ServiceController service in sc)
             {
                 if (service.ServiceName.Equals(this.SERVICE_NAME))
@@ -332,7 +333,7 @@ namespace Scheduler
                     //Creating Directory
                     directory.Create();
                 }
-                //Setting the directory folder permission to everyOne
+                //Setting the directory folder permission to LocalSystem
                 xmlFolderPermission(file);
                 //save xml 
                 _synchEle.Save(filePath);
@@ -344,6 +345,7 @@ namespace Scheduler
         {
             ServiceController[] sc = ServiceController.GetServices();
 
+            serviceStarting = false;
             foreach (ServiceController service in sc)
             {
                 if (service.ServiceName.Equals(this.SERVICE_NAME))

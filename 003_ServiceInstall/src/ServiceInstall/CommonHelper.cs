@@ -21,7 +21,7 @@ namespace ServiceInstall
             }
             catch
             {
-
+                throw;
             }
         }
 

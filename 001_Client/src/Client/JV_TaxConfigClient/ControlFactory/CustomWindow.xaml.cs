@@ -176,7 +176,11 @@ namespace Scheduler.ControlFactory
         }
         private void CustomWindow_PreviewKeyUp(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Escape) Close();
+            if (e.Key == Key.Escape)
+            {
+                OKClicked = false;
+                Close();
+            }
         }       
 
         private void btnClose_Click(object sender, RoutedEventArgs e)

@@ -22,6 +22,7 @@ namespace Scheduler.CommonLib
             }
             catch
             {
+                throw;
             }
         }
         public void OpenConnectionManually()

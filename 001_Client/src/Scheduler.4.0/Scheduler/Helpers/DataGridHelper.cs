@@ -27,7 +27,7 @@ namespace Scheduler.Helpers
 
         public static void DataGridPreviewKeyDown_ProcessForLastCellTabKeyBehaviour(DataGrid dataGrid, KeyEventArgs e)
         {
-            if (dataGrid.CurrentColumn.DisplayIndex == (dataGrid.Columns.Count - 1))//user is in the last column of the datagrid
+            if (dataGrid.CurrentColumn != null && dataGrid.CurrentColumn.DisplayIndex == (dataGrid.Columns.Count - 1))//user is in the last column of the datagrid
             {
                 if (e.Key == Key.Tab)//and has pressed tab key
                 {
