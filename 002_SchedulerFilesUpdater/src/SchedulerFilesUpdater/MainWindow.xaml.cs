@@ -42,8 +42,7 @@ namespace SchedulerFilesUpdater
             string serviceUnInstallPath = AppDomain.CurrentDomain.BaseDirectory + "ServiceUnInstall.exe";
             if (File.Exists(serviceUnInstallPath))
             {
-                Process.Start(serviceUnInstallPath);
-                Thread.Sleep(10000);
+                Process.Start(serviceUnInstallPath).WaitForExit();
                 Library.WriteLogData("ServiceUnInstall exe Called");
             }
             return true;
@@ -83,6 +82,7 @@ namespace SchedulerFilesUpdater
 
                 //File List
                 List<string> filesList = GetFilesListFromFile(filesLocationPath); // filesLocationPath will contain filelist
+                bool isAllCopied = true; // the update is kept for another try when a file was not copied
 
                 foreach (var fileName in filesList)
                 {
@@ -94,16 +94,17 @@ namespace SchedulerFilesUpdater
                     catch (Exception ex)
                     {
                         Library.WriteLogData( ex.Message);
+                        isAllCopied = false;
                     }
                 }
 
-                if (Directory.Exists(filesLocationPath))
+                if (isAllCopied && Directory.Exists(filesLocationPath))
                 {
                     Directory.Delete(filesLocationPath, true);
                     Library.WriteLogData(filesLocationPath +" Directory deleted.");
                 }
 
-                if (File.Exists(fileDirectory + ConstantData.SchedulerFilePath))
+                if (isAllCopied && File.Exists(fileDirectory + ConstantData.SchedulerFilePath))
                 {
                     File.Delete(fileDirectory + ConstantData.SchedulerFilePath);
                     Library.WriteLogData(fileDirectory + ConstantData.SchedulerFilePath + " file deleted.");
