@@ -199,7 +199,7 @@ namespace ServiceInstall.Tests
         [Fact]
         public void CommonHelper_WithInvalidAddressThrowsTheCause()
         {
-            string address = "http://" + string.Empty + "/ServerServices.svc";
+            string address = "http:///ServerServices.svc"; // an empty ServerServiceIPWithPortNo
 
             Assert.Throws<UriFormatException>(() => new CommonHelper("basicHttpBinding", address));
             Assert.Throws<UriFormatException>(() => new Scheduler.CommonLib.CommonHelper("basicHttpBinding", address));
