@@ -14,8 +14,8 @@ namespace Scheduler.ServiceReference1 {
         [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IServerServices/CommonList", ReplyAction="http://tempuri.org/IServerServices/CommonListResponse")]
         System.Data.DataTable CommonList(string spName, System.Xml.Linq.XElement parameter, string transType);
         
-        [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IServerServices/GetFusilIpAddress", ReplyAction="http://tempuri.org/IServerServices/GetFusilIpAddressResponse")]
-        string GetFusilIpAddress(string fileName);
+        [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IServerServices/GetLandevelIpAddress", ReplyAction="http://tempuri.org/IServerServices/GetLandevelIpAddressResponse")]
+        string GetLandevelIpAddress(string fileName);
     }
     
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
@@ -28,8 +28,8 @@ namespace Scheduler.ServiceReference1 {
         [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IWebServices/GetLicenseKey", ReplyAction="http://tempuri.org/IWebServices/GetLicenseKeyResponse")]
         System.Xml.Linq.XElement GetLicenseKey(string inputxele);
         
-        [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IWebServices/GetFusilIpAddressForWeb", ReplyAction="http://tempuri.org/IWebServices/GetFusilIpAddressForWebResponse")]
-        System.Xml.Linq.XElement GetFusilIpAddressForWeb(string fileName);
+        [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IWebServices/GetLandevelIpAddressForWeb", ReplyAction="http://tempuri.org/IWebServices/GetLandevelIpAddressForWebResponse")]
+        System.Xml.Linq.XElement GetLandevelIpAddressForWeb(string fileName);
         
         [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IWebServices/CommonMstForWeb", ReplyAction="http://tempuri.org/IWebServices/CommonMstForWebResponse")]
         System.Xml.Linq.XElement CommonMstForWeb(string spName, string inputxele, string transType);

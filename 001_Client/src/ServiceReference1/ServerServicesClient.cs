@@ -36,8 +36,8 @@ namespace Scheduler.ServiceReference1 {
             return base.Channel.CommonList(spName, parameter, transType);
         }
         
-        public string GetFusilIpAddress(string fileName) {
-            return base.Channel.GetFusilIpAddress(fileName);
+        public string GetLandevelIpAddress(string fileName) {
+            return base.Channel.GetLandevelIpAddress(fileName);
         }
     }
 }

@@ -39,10 +39,8 @@ namespace Scheduler.ServiceReference1 {
 
         public System.Xml.Linq.XElement GetLandevelIpAddressForWeb(string fileName)
         {
-            return base.Channel.GetFusilIpAddressForWeb(fileName);
+            return base.Channel.GetLandevelIpAddressForWeb(fileName);
         }
-
-        public System.Xml.Linq.XElement GetFusilIpAddressForWeb(string fileName) { return GetLandevelIpAddressForWeb(fileName); }
 
         public System.Xml.Linq.XElement CommonMstForWeb(string spName, string inputxele, string transType)
         {
