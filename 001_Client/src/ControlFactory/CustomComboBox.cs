@@ -9,7 +9,7 @@ namespace Scheduler.ControlFactory
 {
     public class CustomComboBox : ComboBox
     {
-        public static bool accoountWindowOpened = false;
+        public static bool accountWindowOpened = false;
         public static int typeIdOfComboBox = 0;
         public static int UCTypeIdOfComboBox = 0;
         bool clicked = false;
@@ -64,7 +64,7 @@ namespace Scheduler.ControlFactory
                 if (e.Key == Key.N)
                 {
                     selfComboBox = sender as CustomComboBox;
-                    accoountWindowOpened = true;
+                    accountWindowOpened = true;
                     clicked = false;
                 }
             }

@@ -38,15 +38,15 @@ namespace Scheduler.ControlFactory
             MyStyle.Source = new Uri("pack://application:,,,/Scheduler;component/Resources/MyStyles.xaml", UriKind.RelativeOrAbsolute);
             border.Background = (Brush)MyStyle["PopupWindowBorderBackground"];
             btnClose.Style = (System.Windows.Style)MyStyle["btnStyle"];
-            btnclose.Style = (System.Windows.Style)MyStyle["btnStyle"];
+            btnCancel.Style = (System.Windows.Style)MyStyle["btnStyle"];
             btnOk.Style = (System.Windows.Style)MyStyle["btnStyle"];
-            btnclose.Visibility = Visibility.Visible;            
+            btnCancel.Visibility = Visibility.Visible;            
             btnOk.Margin = new Thickness(0, 0, 10, 0);
-            btnclose.Margin = new Thickness(5,0,0,0);
+            btnCancel.Margin = new Thickness(5,0,0,0);
             lblMessage.Text = content;
             lblHeader.Text = msgType.ToString();
 
-            btnclose.Click +=new RoutedEventHandler(btnclose_Click);
+            btnCancel.Click +=new RoutedEventHandler(btnCancel_Click);
             btnOk.Click +=new RoutedEventHandler(btnOk_Click);
             Loaded += new RoutedEventHandler(CustomMessageBox_Loaded);
         }
@@ -58,17 +58,17 @@ namespace Scheduler.ControlFactory
             MyStyle.Source = new Uri("pack://application:,,,/Scheduler;component/Resources/MyStyles.xaml", UriKind.RelativeOrAbsolute);
             border.Background = (Brush)MyStyle["PopupWindowBorderBackground"];
             btnClose.Style = (System.Windows.Style)MyStyle["btnStyle"];
-            btnclose.Style = (System.Windows.Style)MyStyle["btnStyle"];
+            btnCancel.Style = (System.Windows.Style)MyStyle["btnStyle"];
             btnOk.Style = (System.Windows.Style)MyStyle["btnStyle"];
-            btnclose.Visibility = Visibility.Visible;
+            btnCancel.Visibility = Visibility.Visible;
             btnOk.Margin = new Thickness(0, 0, 10, 0);
             btnOk.Content = okTitle;
-            btnclose.Margin = new Thickness(5, 0, 0, 0);
-            btnclose.Content = closeTitle;
+            btnCancel.Margin = new Thickness(5, 0, 0, 0);
+            btnCancel.Content = closeTitle;
             lblMessage.Text = content;
             lblHeader.Text = msgType.ToString();
 
-            btnclose.Click += new RoutedEventHandler(btnclose_Click);
+            btnCancel.Click += new RoutedEventHandler(btnCancel_Click);
             btnOk.Click += new RoutedEventHandler(btnOk_Click);
             Loaded += new RoutedEventHandler(CustomMessageBox_Loaded);
         }
@@ -78,7 +78,7 @@ namespace Scheduler.ControlFactory
             OKClicked = true;   
         }
 
-        void btnclose_Click(object sender, RoutedEventArgs e)
+        void btnCancel_Click(object sender, RoutedEventArgs e)
         {
             this.Close();
         }

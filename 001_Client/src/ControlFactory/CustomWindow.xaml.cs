@@ -17,7 +17,7 @@ namespace Scheduler.ControlFactory
         public bool isOkClickEventDisabled = false;
         bool IsMaximized = false;
         double _left = 0;
-        double _right = 0;
+        double _top = 0;
 
         public CustomWindow(UserControl uc, string okTitle, string cancelTitle, string title)
 		{
@@ -71,7 +71,7 @@ namespace Scheduler.ControlFactory
             btnCancel.Margin = new Thickness(5);
             btnCancel.Style = (Style)MyStyle["btnStyle"];
             btnOk.Style = (Style)MyStyle["btnStyle"];
-            btnOk.Click += new RoutedEventHandler(btnOkkk_Click);
+            btnOk.Click += new RoutedEventHandler(btnGridOk_Click);
             btnCancel.Click += new RoutedEventHandler(btnClear_Click);
             this.PreviewKeyUp += new KeyEventHandler(CustomWindow_PreviewKeyUp);
 
@@ -104,7 +104,7 @@ namespace Scheduler.ControlFactory
             btnOk.Style = (Style)MyStyle["btnStyle"];
             OKClicked = true;
             btnCancel.Click += new RoutedEventHandler(btnCancel_Click);
-            btnClose.Click += new RoutedEventHandler(btnCloseeee_Click);
+            btnClose.Click += new RoutedEventHandler(btnCloseAsCancel_Click);
             this.PreviewKeyUp += new KeyEventHandler(CustomWindow_PreviewKeyUp);
 
         }
@@ -134,12 +134,12 @@ namespace Scheduler.ControlFactory
             btnOk.Style = (Style)MyStyle["btnStyle"];
             OKClicked = true;
             btnCancel.Click += new RoutedEventHandler(btnCancel_Click);
-            btnClose.Click += new RoutedEventHandler(btnCloseeee_Click);
+            btnClose.Click += new RoutedEventHandler(btnCloseAsCancel_Click);
             this.PreviewKeyUp += new KeyEventHandler(CustomWindow_PreviewKeyUp);
 
         }
 
-        private void btnCloseeee_Click(object sender, RoutedEventArgs e)
+        private void btnCloseAsCancel_Click(object sender, RoutedEventArgs e)
         {
             OKClicked = false;
             Close();
@@ -164,13 +164,13 @@ namespace Scheduler.ControlFactory
             Close();
             }
         }
-        private void btnOkkk_Click(object sender, RoutedEventArgs e)
+        private void btnGridOk_Click(object sender, RoutedEventArgs e)
         {
             OKClicked = true;
             Close();
         }
 
-        private void btnOkkkK_Click(object sender, RoutedEventArgs e)
+        private void btnOkKeepOpen_Click(object sender, RoutedEventArgs e)
         {
             OKClicked = true;
         }
@@ -203,7 +203,7 @@ namespace Scheduler.ControlFactory
                 btnMax.Content = 2;
                 btnMax.ToolTip = "Restore Down";
                 _left = Left;
-                _right = Top;
+                _top = Top;
                 Top = 0;
                 Left = 0;
             }
@@ -214,7 +214,7 @@ namespace Scheduler.ControlFactory
                 btnMax.ToolTip = "Maximized";
                 this.Height = 700;
                 this.Width = 1050;
-                Top = _right;
+                Top = _top;
                 Left = _left;
             }
         }

@@ -25,23 +25,22 @@ namespace Scheduler.ControlFactory
 
         this.IsReadOnly = true;
 
-            Setter sprop1 = new Setter();
-            sprop1.Property = TextBlock.BackgroundProperty;
-            sprop1.Value = myBrush;
+            Setter backgroundSetter = new Setter();
+            backgroundSetter.Property = TextBlock.BackgroundProperty;
+            backgroundSetter.Value = myBrush;
 
-            Setter sprop2 = new Setter();
-            sprop2.Property = TextBlock.ForegroundProperty;
-            sprop2.Value = Brushes.Black;
+            Setter foregroundSetter = new Setter();
+            foregroundSetter.Property = TextBlock.ForegroundProperty;
+            foregroundSetter.Value = Brushes.Black;
 
-            Setter sprop4 = new Setter();
-            sprop4.Property = TextBlock.PaddingProperty;
-            sprop4.Value = new Thickness(2, 2, 0, 1);
+            Setter paddingSetter = new Setter();
+            paddingSetter.Property = TextBlock.PaddingProperty;
+            paddingSetter.Value = new Thickness(2, 2, 0, 1);
 
-            ElementStyle = new Style(typeof(TextBlock));
             Style style = new Style(typeof(TextBlock));
-            style.Setters.Add(sprop1);
-            style.Setters.Add(sprop4);
-            style.Setters.Add(sprop2);
+            style.Setters.Add(backgroundSetter);
+            style.Setters.Add(paddingSetter);
+            style.Setters.Add(foregroundSetter);
             this.ElementStyle = style;
             ConfigTypeId = 3;
         }

@@ -146,7 +146,7 @@ namespace Scheduler.Helpers
             return row;
         }
 
-        public static DataGridCell GetCell(DataGrid dataGrid1, DataGridRow row, int column)
+        public static DataGridCell GetCell(DataGrid dataGrid, DataGridRow row, int column)
         {
             if (row != null)
             {
@@ -155,7 +155,7 @@ namespace Scheduler.Helpers
                 // try to get the cell but it may possibly be virtualized
                 if (presenter == null)
                 {
-                    dataGrid1.ScrollIntoView(row, dataGrid1.Columns[column]);
+                    dataGrid.ScrollIntoView(row, dataGrid.Columns[column]);
                     presenter = GetVisualChild<System.Windows.Controls.Primitives.DataGridCellsPresenter>(row);
                 }
                 DataGridCell cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(column);
