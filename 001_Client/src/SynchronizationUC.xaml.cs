@@ -21,7 +21,7 @@ namespace Scheduler
     /// </summary>
     public partial class SynchronizationUC : System.Windows.Controls.UserControl, IScheduler
     {
-        string file = string.Empty;
+        string folderPath = string.Empty;
         string filePath = string.Empty;
 
         bool _IsInstalled = false;
@@ -264,8 +264,7 @@ namespace Scheduler
         }
         private XElement GetSaveXEle()
         {
-            XElement _synchdataEle = GetSynchronizationData();
-            return _synchdataEle;
+            return GetSynchronizationData();
         }
 
 
@@ -325,16 +324,16 @@ namespace Scheduler
             {
                 XElement _synchEle = GetSaveXEle();
                 //Creating required directory and file to store the synchronization times in xml format
-                file = @"C:\LANDEVEL\Scheduler";
-                filePath = file + "\\Synchronization.xml";
-                DirectoryInfo directory = new DirectoryInfo(file);
+                folderPath = @"C:\LANDEVEL\Scheduler";
+                filePath = folderPath + "\\Synchronization.xml";
+                DirectoryInfo directory = new DirectoryInfo(folderPath);
                 if (!directory.Exists)
                 {
                     //Creating Directory
                     directory.Create();
                 }
                 //Setting the directory folder permission to LocalSystem
-                xmlFolderPermission(file);
+                xmlFolderPermission(folderPath);
                 //save xml 
                 _synchEle.Save(filePath);
                 ServiceInstall();
@@ -362,15 +361,15 @@ namespace Scheduler
             {
                 if (_IsInstalled == true)
                 {
-                    string path1 = AppDomain.CurrentDomain.BaseDirectory;
-                    string serviceInstallfile = path1 + @"SyncServiceUnInstall.exe";
-                    Process.Start(serviceInstallfile);
+                    string path = AppDomain.CurrentDomain.BaseDirectory;
+                    string serviceUnInstallfile = path + @"SyncServiceUnInstall.exe";
+                    Process.Start(serviceUnInstallfile);
 
                     XElement _synchEle = new XElement("Synchronization");
 
-                    file = @"C:\LANDEVEL\Scheduler";
-                    filePath = file + "\\Synchronization.xml";
-                    DirectoryInfo directory = new DirectoryInfo(file);
+                    folderPath = @"C:\LANDEVEL\Scheduler";
+                    filePath = folderPath + "\\Synchronization.xml";
+                    DirectoryInfo directory = new DirectoryInfo(folderPath);
                     if (!directory.Exists)
                     {
                         //Creating Directory

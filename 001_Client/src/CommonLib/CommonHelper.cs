@@ -13,27 +13,20 @@ namespace Scheduler.CommonLib
 
         public CommonHelper(string binding, string address)
         {
-            try
-            {
-                _binding = binding;
-                _address = address;
+            _binding = binding;
+            _address = address;
 
-                OpenConnectionManually();
-            }
-            catch
-            {
-                throw;
-            }
+            OpenConnectionManually();
         }
         public void OpenConnectionManually()
         {
             BasicHttpBinding bind = new BasicHttpBinding();
             bind.Name = _binding;
             //Assigning the service's Address 
-            EndpointAddress adDisc = new EndpointAddress(_address);
+            EndpointAddress endPoint = new EndpointAddress(_address);
 
             //Setting Config 
-            _client = new ServerServicesClient(bind, adDisc);
+            _client = new ServerServicesClient(bind, endPoint);
             _client.Open();
         }
     }

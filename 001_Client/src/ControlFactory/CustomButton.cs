@@ -20,7 +20,6 @@ namespace Scheduler.ControlFactory
 
             string type = Scheduler.CommonLib.LoginUserSession._appFontType;
             string style = Scheduler.CommonLib.LoginUserSession._appFontStyle;
-            int size = Scheduler.CommonLib.LoginUserSession._appFontSize;
 
             if (!string.IsNullOrEmpty(type))
             {
