@@ -19,7 +19,7 @@ namespace ServiceInstall
             try
             {
                 sw = new System.IO.StreamWriter(AppDomain.CurrentDomain.BaseDirectory + "\\LogFile.txt", true);
-                sw.WriteLine(DateTime.Now.ToString() + ":" + ex.Source.ToString().Trim() + ";" + ex.Message.ToString());
+                sw.WriteLine(DateTime.Now.ToString() + ":" + ex.Source.Trim() + ";" + ex.Message);
                 sw.Flush();
                 sw.Close();
             }
@@ -40,10 +40,10 @@ namespace ServiceInstall
 
                 string logPath = AppDomain.CurrentDomain.BaseDirectory + "LogInfo";
                 string logPathWithFileName = logPath + "\\LogFile" + DateTime.Now.ToString("MMMM") + DateTime.Now.Year + ".txt";
-                System.IO.DirectoryInfo landevelMasterFolder = new System.IO.DirectoryInfo(logPath);
-                if (!(landevelMasterFolder.Exists))
+                System.IO.DirectoryInfo logFolder = new System.IO.DirectoryInfo(logPath);
+                if (!(logFolder.Exists))
                 {
-                    landevelMasterFolder.Create();
+                    logFolder.Create();
                 }
                 sw = new System.IO.StreamWriter(logPathWithFileName, true);
                 sw.WriteLine(DateTime.Now.ToString() + ":" + Message);
@@ -121,7 +121,7 @@ namespace ServiceInstall
                         }
                     }
 
-                    VersionChekingProcess(_data, serviceSettingsData); //scheduler application version checking
+                    VersionCheckingProcess(_data, serviceSettingsData); //scheduler application version checking
 
                 }
 
@@ -139,7 +139,7 @@ namespace ServiceInstall
         /// <param name="data"></param>
         /// <param name="serviceSettingsData"></param>
         /// <returns></returns>
-        private bool VersionChekingProcess(BackUpDetailsData data, ServiceSettingsData serviceSettingsData)
+        private bool VersionCheckingProcess(BackUpDetailsData data, ServiceSettingsData serviceSettingsData)
         {
             using (FTPDownLoadHelper _fTPDownLoadHelper = new FTPDownLoadHelper())
             {
@@ -598,8 +598,7 @@ namespace ServiceInstall
 
                             if (System.IO.File.Exists(item.ZipFileNameWithExt))
                             {
-                                System.Net.Mail.Attachment attachment;
-                                attachment = new System.Net.Mail.Attachment(item.ZipFileNameWithExt);
+                                System.Net.Mail.Attachment attachment = new System.Net.Mail.Attachment(item.ZipFileNameWithExt);
                                 attachment.TransferEncoding = System.Net.Mime.TransferEncoding.QuotedPrintable;
                                 mail.Attachments.Add(attachment);
                             }

@@ -13,16 +13,9 @@ namespace ServiceInstall
         private String _address = string.Empty;
         public CommonHelper(String binding, String address)
         {
-            try
-            {
-                _binding = binding;
-                _address = address;
-                OpenConnectionManually();
-            }
-            catch
-            {
-                throw;
-            }
+            _binding = binding;
+            _address = address;
+            OpenConnectionManually();
         }
 
         public void OpenConnectionManually()

@@ -13,10 +13,9 @@ namespace ServiceInstall
                 string connectionStr = GetConnectionString(serverName, dbName);
                 SqlConnection myConnection = new SqlConnection(connectionStr);
                 myConnection.Open();
-                int value = 0;
-                using (SqlConnection myConnection1 = myConnection)
+                using (myConnection)
                 {
-                    value = new SqlCommand(script, myConnection)
+                    new SqlCommand(script, myConnection)
                     {
                         CommandTimeout = 0
                     }.ExecuteNonQuery();
@@ -39,9 +38,9 @@ namespace ServiceInstall
                 string connectionStr = GetConnectionString(serverName, dataBaseName);
                 SqlConnection myConnection = new SqlConnection(connectionStr);
                 myConnection.Open();
-                using (SqlConnection myConnection1 = myConnection)
+                using (myConnection)
                 {
-                    using (SqlDataReader dr = new SqlCommand(script, myConnection1) { CommandTimeout = 0 }.ExecuteReader(System.Data.CommandBehavior.CloseConnection))
+                    using (SqlDataReader dr = new SqlCommand(script, myConnection) { CommandTimeout = 0 }.ExecuteReader(System.Data.CommandBehavior.CloseConnection))
                     {
                         while (dr.Read())
                         {

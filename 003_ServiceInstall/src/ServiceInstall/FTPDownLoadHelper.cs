@@ -15,8 +15,7 @@ namespace ServiceInstall
             {
                 Library.WriteErrorLog("Scheduler Version Checking Process Started.");
                 FTPSettingsData ftpSettingsData = ftpDetailsHelper.GetDataByGivenFileName(ConstantData.FileNameForReleaseFTP);
-                bool isNeedToChange = false;
-                isNeedToChange = SchedulerVersionCheckingProcess(data, serviceSettingsData);
+                bool isNeedToChange = SchedulerVersionCheckingProcess(data, serviceSettingsData);
                 Library.WriteErrorLog("Scheduler Version No " + data.Scheduler_Latest_Major_RelNo + "." + data.Scheduler_Latest_Minor_RelNo);
                 if (isNeedToChange)
                 {
@@ -141,13 +140,13 @@ namespace ServiceInstall
             StreamWriter log = null;
             try
             {
-                string LogPath = AppDomain.CurrentDomain.BaseDirectory + "\\" + ConstantData.SchedulerFilePath;
+                string filePath = AppDomain.CurrentDomain.BaseDirectory + "\\" + ConstantData.SchedulerFilePath;
                 DirectoryInfo Folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
                 if (!Folder.Exists)
                 {
                     Folder.Create();
                 }
-                log = new StreamWriter(LogPath, true);
+                log = new StreamWriter(filePath, true);
                 log.WriteLine(value);
                 log.Flush();
                 log.Close();

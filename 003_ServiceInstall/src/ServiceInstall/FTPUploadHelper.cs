@@ -17,18 +17,16 @@ namespace ServiceInstall
                 {
                     FTPSettingsData ftpSettingsData = _objFTP.GetDataByGivenFileName(ConstantData.FileNameForFTP);
                     string ftpServerPath = _objFTP.GetFTPIPAddressWithPortNo(ftpSettingsData);
-                    string ftpServerIPAddress = string.Empty;
-
                     string serverMnthAndYear = GetServerMonthAndYear(serviceSettingsData);
-                    ftpServerIPAddress = ftpServerPath + ftpSettingsData.BackupFolderName + "/" + serverMnthAndYear;
+                    string ftpMonthFolderUrl = ftpServerPath + ftpSettingsData.BackupFolderName + "/" + serverMnthAndYear;
 
                     //Directory Creation
                     FTPHelper _ftp = new FTPHelper();
                     try
                     {
-                        if (!_ftp.FTPDirectoryExists(ftpServerIPAddress, ftpSettingsData))
+                        if (!_ftp.FTPDirectoryExists(ftpMonthFolderUrl, ftpSettingsData))
                         {
-                            _ftp.FTPDirectoryCreation(ftpServerIPAddress, ftpSettingsData);
+                            _ftp.FTPDirectoryCreation(ftpMonthFolderUrl, ftpSettingsData);
                         }
                     }
                     catch (Exception ex)
@@ -53,7 +51,7 @@ namespace ServiceInstall
 
                             try
                             {
-                                if (!_ftp.FTPUploadProcess(ftpServerIPAddress, fName, zData.ZipFileNameWithExt, ftpSettingsData))
+                                if (!_ftp.FTPUploadProcess(ftpMonthFolderUrl, fName, zData.ZipFileNameWithExt, ftpSettingsData))
                                 {
                                     throw new Exception("Error 105 : File(" + fName + ") Upload Process Failed");
                                 }
@@ -69,7 +67,7 @@ namespace ServiceInstall
                                 LogforFileUpload(data, serviceSettingsData, _data.BackupDBDetails, 5, fName, i, ex.Message, _data.ZipFileInfoList.Count);
                             }
                         }
-                        MessgesForDatabasesUploadintoFTP(data, serviceSettingsData, _data.BackupDBDetails, filesCount, _data.ZipFileInfoList.Count, failedFileUploads, fName, i);
+                        MessagesForDatabasesUploadintoFTP(data, serviceSettingsData, _data.BackupDBDetails, filesCount, _data.ZipFileInfoList.Count, failedFileUploads, fName, i);
 
                         i = 0;
                     }
@@ -98,7 +96,7 @@ namespace ServiceInstall
             }
         }
 
-        private void MessgesForDatabasesUploadintoFTP(BackUpDetailsData data, ServiceSettingsData serviceSettingsData, BackupDBData dbData,
+        private void MessagesForDatabasesUploadintoFTP(BackUpDetailsData data, ServiceSettingsData serviceSettingsData, BackupDBData dbData,
             int filesCount, int countFilesList, List<string> filesList, string fName, int j)
         {
             if (filesCount == countFilesList)
@@ -109,9 +107,9 @@ namespace ServiceInstall
             else
             {
                 string failedFileErrorMessage = "(" + dbData.DataBaseName + ") Files are uploaded partially, ";
-                foreach (string list in filesList)
+                foreach (string failedFile in filesList)
                 {
-                    failedFileErrorMessage = failedFileErrorMessage + Environment.NewLine + list;
+                    failedFileErrorMessage = failedFileErrorMessage + Environment.NewLine + failedFile;
                 }
                 failedFileErrorMessage = failedFileErrorMessage + Environment.NewLine + "(" + dbData.DataBaseName + ") are Failed to upload.";
                 LogforFileUpload(data, serviceSettingsData, dbData, 6, "", j, failedFileErrorMessage, countFilesList);
@@ -136,9 +134,8 @@ namespace ServiceInstall
             string resultData = string.Empty;
             try
             {
-                XElement xEle = null;
                 string Time = dbData.Hours + ":" + dbData.Minutes;
-                xEle = new XElement("BackupsHistory",
+                XElement xEle = new XElement("BackupsHistory",
                                     new XElement("BackupsHistoryData",
                                     new XAttribute("MachineId", data.MachineId),
                                     new XAttribute("ClientId", data.ClientId),

@@ -11,16 +11,15 @@ namespace ServiceInstall
         public BackUpDetailsData LoadSchedulerConfigData()
         {
             Version _version = Assembly.GetExecutingAssembly().GetName().Version;
-            BackUpDetailsData conFig = new BackUpDetailsData();
-            conFig.Scheduler_Major_RelNo = _version.Major;
-            conFig.Scheduler_Minor_RelNo = _version.Minor;
+            BackUpDetailsData config = new BackUpDetailsData();
+            config.Scheduler_Major_RelNo = _version.Major;
+            config.Scheduler_Minor_RelNo = _version.Minor;
 
             if (File.Exists(ConstantData.FilePath))
             {
                 try
                 {
-                    XElement _bodyXele = null;
-                    _bodyXele = XElement.Load(ConstantData.FilePath);
+                    XElement _bodyXele = XElement.Load(ConstantData.FilePath);
                     if (_bodyXele != null)
                     {
                         XElement _headXele = _bodyXele.Element("BackUpSchedulerData");
@@ -30,24 +29,24 @@ namespace ServiceInstall
                             {
                                 if (_xele.Attribute("Path") != null)
                                 {
-                                    conFig.Path = _xele.Attribute("Path").Value;
-                                    if (!conFig.Path.EndsWith(@"\"))
+                                    config.Path = _xele.Attribute("Path").Value;
+                                    if (!config.Path.EndsWith(@"\"))
                                     {
-                                        conFig.Path = conFig.Path + @"\";
+                                        config.Path = config.Path + @"\";
                                     }
                                 }
                                 if (_xele.Attribute("SendMail") != null)
                                 {
-                                    conFig.SendMail = Convert.ToBoolean(_xele.Attribute("SendMail").Value);
+                                    config.SendMail = Convert.ToBoolean(_xele.Attribute("SendMail").Value);
                                 }
                             }
                         }
 
                         //check data base details and scheduler time helper 
-                        conFig._databaseDataSource = BackupDatadetails(_headXele);
-                        conFig._databaseList = DataBaseWisedetails(_headXele);
+                        config._databaseDataSource = BackupDatadetails(_headXele);
+                        config._databaseList = DataBaseWisedetails(_headXele);
 
-                        if (conFig._databaseDataSource != null && conFig._databaseDataSource.Count == 0)
+                        if (config._databaseDataSource != null && config._databaseDataSource.Count == 0)
                         {
                             Library.WriteErrorLog("There is no configuration for scheduler process.");
                         }
@@ -63,7 +62,7 @@ namespace ServiceInstall
                 Library.WriteErrorLog("Scheduler.xml file does not exist.");
             }
 
-            return conFig;
+            return config;
         }
 
         private List<BackupDBData> BackupDatadetails(XElement bodyXele)

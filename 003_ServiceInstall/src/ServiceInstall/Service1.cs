@@ -82,12 +82,12 @@ namespace ServiceInstall
 
         private List<BackupDBData> CheckScheduleDBTime()
         {
-            List<BackupDBData> _data1 = null;
+            List<BackupDBData> _dueList = null;
             if (_data._databaseDataSource != null && _data._databaseDataSource.Count > 0)
             {
-                _data1 = GetSelectedTimer();
+                _dueList = GetSelectedTimer();
             }
-            return _data1;
+            return _dueList;
         }
         #endregion
 

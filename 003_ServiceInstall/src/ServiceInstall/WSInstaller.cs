@@ -11,13 +11,13 @@ namespace ServiceInstall
         {
             ServiceProcessInstaller objProcessInstaller = new ServiceProcessInstaller();
             objProcessInstaller.Account = ServiceAccount.LocalSystem;
-            ServiceInstaller objServiceInstallerInstall = new ServiceInstaller();
-            objServiceInstallerInstall.StartType = ServiceStartMode.Automatic;
-            objServiceInstallerInstall.ServiceName = ConstantData.SERVICE_NAME;
-            objServiceInstallerInstall.DisplayName = ConstantData.SERVICE_NAME;
-            objServiceInstallerInstall.Description = ConstantData.SERVICE_Desc;           
+            ServiceInstaller objServiceInstaller = new ServiceInstaller();
+            objServiceInstaller.StartType = ServiceStartMode.Automatic;
+            objServiceInstaller.ServiceName = ConstantData.SERVICE_NAME;
+            objServiceInstaller.DisplayName = ConstantData.SERVICE_NAME;
+            objServiceInstaller.Description = ConstantData.SERVICE_Desc;           
             Installers.Add(objProcessInstaller);
-            Installers.Add(objServiceInstallerInstall);
+            Installers.Add(objServiceInstaller);
         }
     }
 
