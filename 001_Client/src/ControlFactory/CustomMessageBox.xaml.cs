@@ -51,7 +51,7 @@ namespace Scheduler.ControlFactory
             Loaded += new RoutedEventHandler(CustomMessageBox_Loaded);
         }
 
-        public CustomMessageBox(MessageType msgType, string content, string okTitle,string closeTitle)
+        public CustomMessageBox(MessageType msgType, string content, string okTitle,string cancelTitle)
         {
             InitializeComponent();
             MyStyle = new ResourceDictionary();
@@ -64,7 +64,7 @@ namespace Scheduler.ControlFactory
             btnOk.Margin = new Thickness(0, 0, 10, 0);
             btnOk.Content = okTitle;
             btnCancel.Margin = new Thickness(5, 0, 0, 0);
-            btnCancel.Content = closeTitle;
+            btnCancel.Content = cancelTitle;
             lblMessage.Text = content;
             lblHeader.Text = msgType.ToString();
 
